@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Starttt : MonoBehaviour
+{
+    public AudioSource AOP;
+    public void Op()
+    {
+        AOP.Play();
+    }
+}
