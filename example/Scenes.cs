@@ -49,8 +49,8 @@ public static class Scenes
         var pistol = Make("Pistol", 0.3f, -2, parent: cirno).With<Pistol>(p => p.interval = 0.2f);
         Make("Muzzle", 0.8f, -2, parent: pistol);
         Make("Ice", 0, -2, parent: cirno).With<Ice>();
-        Make("GameManager").With<GameManager>(g => { g.showFairyIntervalSeconds = 0.7f; g.Max = 3; g.Fx = 40; });
-        Make("Canvas").With<Open>().With<Starty>().With<TextWord>().With<Ques>();
+        var manager = Make("GameManager").With<GameManager>(g => { g.showFairyIntervalSeconds = 0.7f; g.Max = 3; g.Fx = 40; });
+        var canvas = Make("Canvas").With<Open>().With<Starty>().With<TextWord>().With<Ques>();
         Make("Text", 0, -3, parent: Make("TextDown", 0, -3)).With<Text>();
         Make("tim", 0, 4, "Timi").With<Text>();
         Make("Baner", 0, 0, "Baner").With<Collider2D>();
@@ -66,8 +66,8 @@ public static class Scenes
         }
         Make("tog").With<Toggle>().GetComponent<Toggle>().onValueChanged = on =>
         {
-            Find("Canvas").GetComponent<TextWord>().bgm();
-            Find("GameManager").GetComponent<GameManager>().birdOp();
+            canvas.GetComponent<TextWord>().bgm();
+            manager.GetComponent<GameManager>().birdOp();
         };
         Make("Sign", 3, -1).With<Collider2D>().With<Sign>();
         var windows = new (float x, float y)[] { (-8, 4), (0, 4.5f), (8, 4), (-8.5f, 0), (8.5f, 0), (-8, -4), (0, -4.5f), (8, -4) };
@@ -107,8 +107,6 @@ public static class Scenes
         set?.Invoke(component);
         return obj;
     }
-
-    private static GameObject Find(string name) => Engine.Objects.First(o => o.name == name);
 
     /// <summary>
     /// Sets each empty public GameObject or component field from the object of that name, and
