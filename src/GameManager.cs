@@ -546,11 +546,11 @@ public class GameManager : MonoBehaviour
                 x9.SetActive(false);
                 x10.SetActive(false);
                 x11.SetActive(false);
-                x12.SetActive(false);
+                x12.SetActive(true);
                 x13.SetActive(false);
                 x14.SetActive(false);
                 x15.SetActive(false);
-                x16.SetActive(true);
+                x16.SetActive(false);
             }
             // Life icons: sancan, ercan, yican and lingcan stand for 3, 2, 1 and 0 lives. jican is
             // shown only by the end check below.

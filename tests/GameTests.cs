@@ -242,6 +242,8 @@ public class GameTests : SceneTest
             Manager.AddB();
         }
         Frames(2);
+        Assert.True(Get("x12").activeSelf);
+        Assert.False(Get("x16").activeSelf);
         Input.PressKey(KeyCode.R);
         Frames(1);
         Assert.Equal(0, Manager.Boom);
