@@ -21,8 +21,8 @@ public class Starty : MonoBehaviour
         QueKaishi();
         this.Sign.SetActive(false);
         Panel.SetActive(false);
-        gameManager = FindObjectOfType<GameManager>().GetComponent<GameManager>();
-        gameManager.GetComponent<GameManager>().Easy();
+        gameManager = FindObjectOfType<GameManager>();
+        gameManager.Easy();
     }
     public void NormalKaishi()
     {
@@ -30,8 +30,8 @@ public class Starty : MonoBehaviour
         QueKaishi();
         this.Sign.SetActive(false);
         Panel.SetActive(false);
-        gameManager = FindObjectOfType<GameManager>().GetComponent<GameManager>();
-        gameManager.GetComponent<GameManager>().Normal();
+        gameManager = FindObjectOfType<GameManager>();
+        gameManager.Normal();
     }
     public void HardKaishi()
     {
@@ -39,8 +39,8 @@ public class Starty : MonoBehaviour
         QueKaishi();
         this.Sign.SetActive(false);
         Panel.SetActive(false);
-        gameManager = FindObjectOfType<GameManager>().GetComponent<GameManager>();
-        gameManager.GetComponent<GameManager>().Hard();
+        gameManager = FindObjectOfType<GameManager>();
+        gameManager.Hard();
     }
     public void LunaticKaishi()
     {
@@ -48,15 +48,15 @@ public class Starty : MonoBehaviour
         QueKaishi();
         this.Sign.SetActive(false);
         Panel.SetActive(false);
-        gameManager = FindObjectOfType<GameManager>().GetComponent<GameManager>();
-        gameManager.GetComponent<GameManager>().Lunatic();
+        gameManager = FindObjectOfType<GameManager>();
+        gameManager.Lunatic();
     }
     private void QueKaishi()
     {
         if (开关 == true)
         {
-            gameManager = FindObjectOfType<GameManager>().GetComponent<GameManager>();
-            gameManager.GetComponent<GameManager>().Qidong();
+            gameManager = FindObjectOfType<GameManager>();
+            gameManager.Qidong();
             Fari1.GetComponent<Fairy>().Init();
             Fari2.GetComponent<Fairy>().Init();
             Fari3.GetComponent<Fairy>().Init();

@@ -12,14 +12,14 @@ public class Zidan : MonoBehaviour
     private void Awake()
     {
         target = GameObject.FindGameObjectWithTag("Player").transform;
-        gameManager = FindObjectOfType<GameManager>().GetComponent<GameManager>();
+        gameManager = FindObjectOfType<GameManager>();
     }
     void Start()
     {
 
         direction = (target.position - new Vector3(transform.position.x, transform.position.y)).normalized;
 
-        gameManager = FindObjectOfType<GameManager>().GetComponent<GameManager>();
+        gameManager = FindObjectOfType<GameManager>();
     }
 
     // Update is called once per frame
