@@ -239,8 +239,7 @@ public class GameManager : MonoBehaviour
             }
             else
             {
-                count = 0;
-                return count;
+                return 0;
             }
         }     
     }

@@ -18,11 +18,7 @@ public class Xiaoqiu : MonoBehaviour
     }
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        ContactPoint2D contact = collision.GetContact(0);
-        Vector3 normal = contact.normal;
-
-        Vector3 result = Vector3.Reflect(moveDir, normal);
-        moveDir = result;
+        moveDir = Vector3.Reflect(moveDir, collision.GetContact(0).normal);
     }
 
 }

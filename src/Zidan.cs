@@ -30,10 +30,7 @@ public class Zidan : MonoBehaviour
 
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        var contact = collision.GetContact(0);
-        var normal = contact.normal;
-        var result = Vector2.Reflect(direction, normal);
-        direction = result;
+        direction = Vector2.Reflect(direction, collision.GetContact(0).normal);
     }
     private void OnTriggerEnter2D(Collider2D collision)
     {
