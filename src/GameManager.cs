@@ -17,10 +17,10 @@ public class GameManager : MonoBehaviour
 {
     public GameObject bird;
     /// <summary>
-    /// Life count: starts at 3 and AddScore takes one away. The icons cover 3 down to 0, and any
+    /// Life count: starts at 3 and LoseLife takes one away. The icons cover 3 down to 0, and any
     /// value below 0 ends the round.
     /// </summary>
-    private int scoreNumber = 3;
+    private int lives = 3;
     public Toggle tog;
     public AudioSource biu;
     /// <summary>
@@ -54,7 +54,7 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// Text found by the Timi tag in InitScore; it shows the seconds left.
     /// </summary>
-    private Text tamu;
+    private Text timiText;
     /// <summary>
     /// Round length in seconds, from 40 on Easy to 99 on Lunatic.
     /// </summary>
@@ -156,11 +156,11 @@ public class GameManager : MonoBehaviour
         fairy.SetActive(true);
     }
 
-    public void AddScore()
+    public void LoseLife()
     {
-        // Takes one life from scoreNumber and plays biu. A call at 0 lives leaves -1, which ends
+        // Takes one from lives and plays biu. A call at 0 lives leaves -1, which ends
         // the round on the next fixed step.
-        scoreNumber--;
+        lives--;
         biu.Play();
     }
 
@@ -195,7 +195,7 @@ public class GameManager : MonoBehaviour
         InitFairyList();
         HideAllFairies();
         ResetShowFairySeconds();
-        scoreNumber = 3;
+        lives = 3;
         Boom = 6;
     }
     private void ResetShowFairySeconds()
@@ -220,7 +220,7 @@ public class GameManager : MonoBehaviour
         (from fairy in fairies where Starti && !fairy.IsActive select fairy).ToList();
     //如果开始游戏并且仙女非激活，将这些隐身的仙女加入HiddenFairies列表
 
-    private int FariyCountOnScreen
+    private int FairyCountOnScreen
     {
         // Counts active fairies during a round and reports 0 whenever Starti is false.
         get
@@ -276,9 +276,9 @@ public class GameManager : MonoBehaviour
 
     private void InitScore()
     {
-        tamu = GameObject.FindGameObjectWithTag("Timi").GetComponent<Text>();
+        timiText = GameObject.FindGameObjectWithTag("Timi").GetComponent<Text>();
         // Cleared so no old time shows before the first fixed step writes a new one.
-        tamu.text = "";
+        timiText.text = "";
     }
 
     /// <summary>
@@ -553,7 +553,7 @@ public class GameManager : MonoBehaviour
             }
             // Life icons: sancan, ercan, yican and lingcan stand for 3, 2, 1 and 0 lives. jican is
             // shown only by the end check below.
-            if (scoreNumber == 3)
+            if (lives == 3)
             {
                 sancan.SetActive(true);
                 ercan.SetActive(false);
@@ -561,7 +561,7 @@ public class GameManager : MonoBehaviour
                 lingcan.SetActive(false);
                 jican.SetActive(false);
             }
-            if (scoreNumber == 2)
+            if (lives == 2)
             {
                 ercan.SetActive(true);
                 sancan.SetActive(false);
@@ -569,7 +569,7 @@ public class GameManager : MonoBehaviour
                 lingcan.SetActive(false);
                 jican.SetActive(false);
             }
-            if (scoreNumber == 1)
+            if (lives == 1)
             {
                 sancan.SetActive(false);
                 ercan.SetActive(false);
@@ -577,7 +577,7 @@ public class GameManager : MonoBehaviour
                 lingcan.SetActive(false);
                 jican.SetActive(false);
             }
-            if (scoreNumber == 0)
+            if (lives == 0)
             {
                 sancan.SetActive(false);
                 ercan.SetActive(false);
@@ -589,10 +589,10 @@ public class GameManager : MonoBehaviour
             // Inside FixedUpdate, Time.deltaTime returns the fixed step, so timi and the spawn
             // countdown advance by the same amount.
             timi += Time.deltaTime;
-            // For example, Fx 60 and timi 12.5 give 47.5, which is written to tamu as an
+            // For example, Fx 60 and timi 12.5 give 47.5, which is written to timiText as an
             // unformatted float.
             Refx = Fx - timi;
-            tamu.text = Refx.ToString();
+            timiText.text = Refx.ToString();
             countDownShowFairySecond -= Time.fixedDeltaTime;
 
             // With a 0.6 s interval and a 0.02 s step, the countdown expires every 30 steps. The
@@ -602,7 +602,7 @@ public class GameManager : MonoBehaviour
             {
                 ResetShowFairySeconds();
 
-                if (FariyCountOnScreen < Max)
+                if (FairyCountOnScreen < Max)
                 {
                     ShowRandomFairies();
                 }  
@@ -627,7 +627,7 @@ public class GameManager : MonoBehaviour
             }
 
             // Lives below zero end the round the same way, but show jican and shibai.
-            if(scoreNumber < 0)
+            if(lives < 0)
             {
                 jican.SetActive(true);
                 sancan.SetActive(false);
@@ -653,9 +653,9 @@ public class GameManager : MonoBehaviour
         {
             // Outside a round every fairy is kept active each step. This is what lets
             // InitFairyList find them all at the next Qidong.
-            foreach(var fairy1 in fairies)
+            foreach(var fairy in fairies)
             {
-                ShowFairy(fairy1.gameObject);
+                ShowFairy(fairy.gameObject);
             }
         }
         // Runs whether or not a round is on. Every step with Boom at 12 or more re-arms Move

@@ -51,7 +51,7 @@ public class Zidan : MonoBehaviour
 
            
             Destroy(gameObject);
-            gameManager.AddScore();
+            gameManager.LoseLife();
         }
         if (collision.tag == "Baner")
         {

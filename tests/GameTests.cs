@@ -272,7 +272,7 @@ public class GameTests : SceneTest
         Get<Starty>("Canvas").EasyKaishi();
         for (var hit = 0; hit < 4; hit++)
         {
-            Manager.AddScore();
+            Manager.LoseLife();
         }
         Frames(2);
         Assert.True(Get("shibai").activeSelf);
