@@ -9,10 +9,10 @@ public class Ice : MonoBehaviour
     {
         Vector2 MousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         Vector2 IceVector = new Vector2(transform.position.x, transform.position.y);
-        float anglez = Anglewhat(MousePos, IceVector);
+        float anglez = AimAngle(MousePos, IceVector);
         transform.rotation = Quaternion.Euler(0, 0, anglez);
     }
-    private float Anglewhat(Vector2 a, Vector2 b)
+    private float AimAngle(Vector2 a, Vector2 b)
     {
         // For example, a cursor straight above gives Atan2(positive, 0) = 90 degrees.
         return Mathf.Atan2(a.y - b.y, a.x - b.x) * Mathf.Rad2Deg;

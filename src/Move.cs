@@ -8,7 +8,7 @@ using UnityEngine;
 public class Move : MonoBehaviour
 {
     public Transform signTranform;
-    private Transform playerTranform;
+    private Transform playerTransform;
     public bool Boom;
     public GameObject Kaig;
     public GameObject Baner;
@@ -23,7 +23,7 @@ public class Move : MonoBehaviour
 
     private void Start()
     {
-        playerTranform = GetComponent<Transform>();
+        playerTransform = GetComponent<Transform>();
         rb = GetComponent<Rigidbody2D>();
         Baner.SetActive(false);
         anim = GetComponent<Animator>();
@@ -75,6 +75,6 @@ public class Move : MonoBehaviour
 
     public void Trans()           //传送
     {
-        playerTranform.position = signTranform.position;
+        playerTransform.position = signTranform.position;
     }    
 }
